@@ -21,7 +21,7 @@ namespace Server.Git
                     {
                         string fileName = sheets[s].name;
                         Dictionary<long, Dictionary<string, object>> clientJson = sheets[s].dicViewer;
-                        Dictionary<long, Dictionary<string, object>> serverJson = sheets[s].dicViewer;
+                        Dictionary<long, Dictionary<string, object>> serverJson = sheets[s].dicViewer.ToDictionary(d => d.Key, d => new Dictionary<string, object>(d.Value));
                         switch (sheets[s].dataEnum[0])
                         {
                             case "server":

@@ -1,0 +1,28 @@
+using Npgsql;
+
+namespace Server
+{
+    public class ExcelSQL(List<sheet> sheets)
+    {
+        //시트마다 테이블을 새로 만들고 모든 행 넣기
+        public void DataUpdate()
+        {
+            using NpgsqlConnection conn = new(Environment.GetEnvironmentVariable("DB_CONNECTION") ?? "Host=localhost;Username=postgres;Password=postgres");
+            conn.Open();
+            foreach (sheet s in sheets)
+            {
+                List<string> columns = s.dicViewer.Values.SelectMany(row => row.Keys).Distinct().ToList();
+                string table = Quote(s.name);
+                new NpgsqlCommand($"DROP TABLE IF EXISTS {table}; CREATE TABLE {table} ({string.Join(", ", columns.Select(c => Quote(c) + " text"))})", conn).ExecuteNonQuery();
+                foreach (Dictionary<string, object> row in s.dicViewer.Values)
+                {
+                    NpgsqlCommand cmd = new($"INSERT INTO {table} VALUES ({string.Join(", ", columns.Select((c, i) => "$" + (i + 1)))})", conn);
+                    cmd.Parameters.AddRange(columns.Select(c => new NpgsqlParameter { Value = (object)row[c]?.ToString() ?? DBNull.Value }).ToArray());
+                    cmd.ExecuteNonQuery();
+                }
+            }
+        }
+
+        static string Quote(string name) => "\"" + name.Replace("\"", "\"\"") + "\"";
+    }
+}

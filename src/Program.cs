@@ -1,0 +1,3 @@
+using Server.Git;
+
+Console.WriteLine(new XlsxToJson { repositoryPath = args[0] }.ChangeScript());
