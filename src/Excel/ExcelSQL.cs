@@ -14,7 +14,7 @@ namespace Server
                 List<string> columns = s.dicViewer.Values.SelectMany(row => row.Keys).Distinct().ToList();
                 string table = Quote(s.name), insert = $"INSERT INTO {table} VALUES ({string.Join(", ", columns.Select((c, i) => "$" + (i + 1)))})";
                 new NpgsqlCommand($"DROP TABLE IF EXISTS {table}; CREATE TABLE {table} ({string.Join(", ", columns.Select(c => Quote(c) + " text"))})", conn).ExecuteNonQuery();
-                foreach (Dictionary<string, object> row in s.dicViewer.Values)
+                foreach (var row in s.dicViewer.Values)
                 {
                     NpgsqlCommand cmd = new(insert, conn);
                     cmd.Parameters.AddRange(columns.Select(c => new NpgsqlParameter { Value = (object)row[c]?.ToString() ?? DBNull.Value }).ToArray());
