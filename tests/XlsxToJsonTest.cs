@@ -12,7 +12,7 @@ namespace Server.Tests
             using NpgsqlConnection conn = new("Host=localhost;Username=postgres;Password=postgres");
             conn.Open();
             new NpgsqlCommand("DROP TABLE IF EXISTS \"Drop\", \"몬스터\"", conn).ExecuteNonQuery();
-            string json = new XlsxToJson { repositoryPath = AppContext.BaseDirectory + "../../../data" }.ChangeScript();
+            string json = new XlsxToJson { repositoryPath = "../../../data" }.ChangeScript();
             Assert.Equal("{\"Item\":{\"1\":{\"id\":1.0,\"name\":\"검\"},\"2\":{\"id\":2.0,\"name\":\"방패\"}},\"몬스터\":{\"1\":{\"id\":1.0,\"name\":\"슬라임\",\"hp\":10.0},\"2\":{\"id\":2.0,\"name\":\"고블린\",\"hp\":20.0}}}", json);
 
             string sql = "SELECT string_agg(t::text, ';' ORDER BY id) FROM \"{0}\" t";

@@ -11,13 +11,13 @@ namespace Server
             conn.Open();
             foreach (sheet s in sheets)
             {
-                List<string> columns = s.dicViewer.Values.SelectMany(row => row.Keys).Distinct().ToList();
+                var columns = s.dicViewer.Values.SelectMany(row => row.Keys).Distinct().ToList();
                 string table = Quote(s.name), insert = $"INSERT INTO {table} VALUES ({string.Join(", ", columns.Select((c, i) => "$" + (i + 1)))})";
                 new NpgsqlCommand($"DROP TABLE IF EXISTS {table}; CREATE TABLE {table} ({string.Join(", ", columns.Select(c => Quote(c) + " text"))})", conn).ExecuteNonQuery();
                 foreach (var row in s.dicViewer.Values)
                 {
                     NpgsqlCommand cmd = new(insert, conn);
-                    cmd.Parameters.AddRange(columns.Select(c => new NpgsqlParameter { Value = (object)row[c]?.ToString() ?? DBNull.Value }).ToArray());
+                    cmd.Parameters.AddRange(columns.Select(c => new NpgsqlParameter<string> { TypedValue = row[c]?.ToString() }).ToArray());
                     cmd.ExecuteNonQuery();
                 }
             }
