@@ -30,11 +30,11 @@ namespace Server
                         object[] row = Enumerable.Range(0, reader.FieldCount).Select(reader.GetValue).ToArray();
                         if (r < 2)
                         {
-                            (r == 0 ? s.variable : s.dataEnum).AddRange(row.Select(v => v?.ToString()));
+                            (r == 0 ? s.variable : s.dataEnum).AddRange(row.Select(v => v?.ToString() ?? ""));
                         }
-                        else
+                        else if (row[0] != null)
                         {
-                            s.dicViewer.Add(Convert.ToInt64(row[0]), s.variable.Zip(row).ToDictionary(v => v.First, v => v.Second));
+                            s.dicViewer.Add(Convert.ToInt64(row[0]), s.variable.Zip(row).Where(v => v.First != "").DistinctBy(v => v.First).ToDictionary(v => v.First, v => v.Second));
                         }
                     }
                     sheets.Add(s);

@@ -22,7 +22,7 @@ namespace Server.Git
                         string fileName = sheets[s].name;
                         Dictionary<long, Dictionary<string, object>> clientJson = sheets[s].dicViewer;
                         Dictionary<long, Dictionary<string, object>> serverJson = sheets[s].dicViewer.ToDictionary(d => d.Key, d => new Dictionary<string, object>(d.Value));
-                        switch (sheets[s].dataEnum[0])
+                        switch (sheets[s].dataEnum.FirstOrDefault())
                         {
                             case "server":
                                 //Client에서 필요없는 항목일 경우 제외시키기
