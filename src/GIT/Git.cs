@@ -19,7 +19,6 @@ namespace Server.Git
                     sheets = m.sheets;
                     for (int s = 0; s < sheets.Count; s++)
                     {
-                        string fileName = sheets[s].name;
                         Dictionary<long, Dictionary<string, object>> clientJson = sheets[s].dicViewer;
                         Dictionary<long, Dictionary<string, object>> serverJson = sheets[s].dicViewer.ToDictionary(d => d.Key, d => new Dictionary<string, object>(d.Value));
                         switch (sheets[s].dataEnum.FirstOrDefault())
@@ -53,7 +52,7 @@ namespace Server.Git
                                     }
                                 }
                                 list_sheet.Add(sheets[s]);
-                                jsonObject.Add(fileName, serverJson);
+                                jsonObject.Add(sheets[s].name, serverJson);
                                 break;
                         }
                     }
