@@ -19,8 +19,8 @@ namespace Server.Git
                     sheets = m.sheets;
                     for (int s = 0; s < sheets.Count; s++)
                     {
-                        Dictionary<long, Dictionary<string, object>> clientJson = sheets[s].dicViewer;
-                        Dictionary<long, Dictionary<string, object>> serverJson = sheets[s].dicViewer.ToDictionary(d => d.Key, d => new Dictionary<string, object>(d.Value));
+                        Dictionary<long, Dictionary<string, object>> serverJson = sheets[s].dicViewer;
+                        Dictionary<long, Dictionary<string, object>> clientJson = sheets[s].dicViewer.ToDictionary(d => d.Key, d => new Dictionary<string, object>(d.Value));
                         switch (sheets[s].dataEnum.FirstOrDefault())
                         {
                             case "server":
@@ -37,7 +37,7 @@ namespace Server.Git
                                 {
                                     if (sheets[s].dataEnum[k] == "client")
                                     {
-                                        foreach (var dic in clientJson)
+                                        foreach (var dic in serverJson)
                                         {
                                             dic.Value.Remove(sheets[s].variable[k]);
                                         }
@@ -45,14 +45,14 @@ namespace Server.Git
 
                                     if (sheets[s].dataEnum[k] == "server")//서버인 경우
                                     {
-                                        foreach (var dic in serverJson)
+                                        foreach (var dic in clientJson)
                                         {
                                             dic.Value.Remove(sheets[s].variable[k]);
                                         }
                                     }
                                 }
                                 list_sheet.Add(sheets[s]);
-                                jsonObject.Add(sheets[s].name, serverJson);
+                                jsonObject.Add(sheets[s].name, clientJson);
                                 break;
                         }
                     }
